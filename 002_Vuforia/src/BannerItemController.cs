@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Parameterless callback signature; it carries no item data.
+/// </summary>
+public delegate void AddItem();
