@@ -168,6 +168,7 @@ public class AppScreenShot: MonoBehaviour {
 
 						fs.Write(bytes,0,bytes.Length);
 						fs.Close();					
+						_iosAlbum.Save(Application.dataPath+"/test.png");
 				}
 
 				_tipTime = 0.0f;

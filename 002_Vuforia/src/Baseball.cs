@@ -11,13 +11,6 @@ public enum AxisType
 	Y,
 	Z,
 }
-public enum BaseBallStatus
-{
-	VotedOut,
-	HittingBall,
-	OnTheScreen,
-	Destroy,
-}
 [RequireComponent(typeof(Rigidbody))]
 public class Baseball: MonoBehaviour {
 	public float  movementSpeed  = 10;

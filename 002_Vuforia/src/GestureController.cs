@@ -7,13 +7,6 @@ public enum GestureType
     ROTATE
 }
 
-public enum AxisType
-{
-    X, 
-    Y,
-    Z
-}
-
 /// <summary>
 /// Serializable so the public fields show in the Inspector; internal fields are not serialized.
 /// </summary>

@@ -66,7 +66,7 @@ public class eAnimationEvent : MonoBehaviour
                             // monoMod chooses the argument: none, boolParameters or intParameters.
                             // SendMessage reaches every MonoBehaviour on the selected script's
                             // GameObject.
-                            if (events[index].monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.None)
+                            if (events[index].monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.No_Parameters)
                             {
                                 _scipt.SendMessage(events[index].monoScript[i].method[events[index].monoScript[i].methodSelect]);
                             }

@@ -43,6 +43,7 @@ public class eAppManager : MonoBehaviour
         // switching hits a null.
         targetManager = (eImageTargetManager)FindObjectOfType(typeof(eImageTargetManager));
         changeOverlay = (Change2DOverlay)FindObjectOfType(typeof(Change2DOverlay));
+        CreateProbjectPath();
     }
 
     void Update()

@@ -31,7 +31,7 @@ public class eButton : MonoBehaviour
                     {
                         // monoMod decides the argument: none, boolParameters or intParameters.
                         // Other values send nothing.
-                        if (monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.None)
+                        if (monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.No_Parameters)
                         {
                             _scipt.SendMessage(monoScript[i].method[monoScript[i].methodSelect]);
                         }

@@ -97,6 +97,7 @@ public class eImageTarget : MonoBehaviour {
         imageTargetManager = (eImageTargetManager)GameObject.FindObjectOfType(typeof(eImageTargetManager));
 
         root = transform.Find("root").gameObject;
+        backgroundRender = root.GetComponent<Renderer>();
         vRoot = transform.Find("root/pos/rotation/videoRoot").transform;
         aRoot = transform.Find("root/pos/rotation/audioRoot").transform;
         uRoot = transform.Find("root/pos/rotation/uiRoot").transform;
@@ -133,9 +134,8 @@ public class eImageTarget : MonoBehaviour {
             mHasBeenFound = true;
             StartCoroutine(PlayTargetObject());
         }
-        // In favourite mode content is shown flat on screen, so the background is turned on and 3D
-        // mode dropped; backgroundRender is never assigned in this class and must be set before
-        // this runs with isShowBackground true.
+        // In favourite mode content is shown flat on screen, so the background (the root's
+        // picture) is turned on and 3D mode dropped.
         if (mFavoriteTarget)
         {
             if (isShowBackground)

@@ -51,6 +51,7 @@ public class eImageTargetManager : MonoBehaviour {
     }
 
     public void OneRecognition(bool val) {
+        OnSetOther(currentTarget == null ? null : currentTarget.GetComponent<eTrackableEventHandler>(), val);
     }
 
     public int OnGetCurrentCamera() {
@@ -185,9 +186,11 @@ public class eImageTargetManager : MonoBehaviour {
     }
 
     public void OnTargetControllerEnabled(bool enabled) {
+        tarController.EnabledController(enabled);
     }
 
     public void OnInitTargetController(Transform positionObj, Transform rotationObj, int scenes,int screen) {
+        tarController.InitController(positionObj, rotationObj, scenes, screen);
     }
 
     /// <summary>

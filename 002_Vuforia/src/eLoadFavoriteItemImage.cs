@@ -1,10 +1,10 @@
 using UnityEngine;
+using UnityEngine.UI;
 using System.Collections;
 using System.IO;
 
 /// <summary>
-/// Loads a favourite thumbnail, caching it under DATA/Image by file name; the loaded texture is not
-/// applied here.
+/// Loads a favourite thumbnail, caching it under DATA/Image by file name, onto the item's RawImage.
 /// </summary>
 public class eLoadFavoriteItemImage : MonoBehaviour {
 
@@ -48,6 +48,7 @@ public class eLoadFavoriteItemImage : MonoBehaviour {
                 fs.Write(imgData.bytes, 0, imgData.bytes.Length);
                 fs.Close();
             }
+            imgObject.GetComponent<RawImage>().texture = imgData.texture;
 
             // The loader destroys itself only on success; after a failed load it stays in the
             // scene.

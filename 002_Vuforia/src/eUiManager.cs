@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine.UI;
 using Vuforia;
 public class eUiManager : MonoBehaviour {
     public GameObject screenshot;
@@ -12,6 +13,13 @@ public class eUiManager : MonoBehaviour {
     private eAppManager appManager;
     public eImageTarget eit;
     public List<GameObject> marks = new List<GameObject>();
+    public GameObject linkTip;
+    public Text linkTipText;
+    public GameObject netErrorTip;
+    public GameObject canUseTip;
+    public GameObject updateTip;
+    public Text updateTipText;
+    public GameObject updateCancelButton;
 	// Use this for initialization
 	void Awake () {
         manager = (eImageTargetManager)FindObjectOfType(typeof(eImageTargetManager));
@@ -32,7 +40,7 @@ public class eUiManager : MonoBehaviour {
 
     public void CollectToInstance(bool enter)
     {
-        favorite.uiRoot.SetActive(enter);
+        favorite.uiRoot.SetActive(!enter);
     }
 
     public void RecoverCtr(bool sure)
@@ -70,27 +78,35 @@ public class eUiManager : MonoBehaviour {
 
     public void OnShowLinkTipText(string tex)
     {
-
+        linkTipText.text = tex;
     }
 
     public void OnShowLinkTip(bool show)
     {
+        linkTip.SetActive(show);
     }
 
     public void OnShowNetErrorTip(bool show)
     {
+        netErrorTip.SetActive(show);
     }
 
     public void OnShowCanUseTip(bool show)
     {
+        canUseTip.SetActive(show);
     }
 
+    /// <summary>
+    /// A forced update hides the cancel button, so the app cannot be started without updating.
+    /// </summary>
     public void OnShowUpdateTip(bool show, bool forcet, string currentVer, string newVer, string updatinfo)
     {
         if (show)
         {
-            
+            updateTipText.text = currentVer + " -> " + newVer + "\n" + updatinfo;
+            updateCancelButton.SetActive(!forcet);
         }
+        updateTip.SetActive(show);
     }
 
     public void OnMenuButton(bool show)

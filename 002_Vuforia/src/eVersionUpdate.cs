@@ -72,8 +72,7 @@ public class eVersionUpdate : MonoBehaviour
     }
 
     /// <summary>
-    /// On a network or HTTP error, only a log is written; recognition is never started on this
-    /// path.
+    /// On a network or HTTP error the check is skipped with a log and the app starts as it is.
     /// </summary>
     IEnumerator LoadJson(string url)
     {
@@ -121,6 +120,7 @@ public class eVersionUpdate : MonoBehaviour
         else
         {
             Debug.Log("Link Servis Error...Jump... " + www.error);
+            StartCoroutine(StarApp());
             
                 
            

@@ -20,6 +20,7 @@ namespace Vuforia
 
         void Start()
         {
+            imageTargetManager = FindObjectOfType<global::eImageTargetManager>();
             mTrackableBehaviour = GetComponent<TrackableBehaviour>();
             // Without a TrackableBehaviour on the same object, no state changes are ever received.
             if (mTrackableBehaviour)

@@ -1,0 +1,4 @@
+public partial class FireParticles4
+{
+    public UnityEngine.GameObject ParticleA;
+}

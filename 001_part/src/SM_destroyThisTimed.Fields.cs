@@ -1,0 +1,4 @@
+public partial class SM_destroyThisTimed
+{
+    public float destroyTime;
+}

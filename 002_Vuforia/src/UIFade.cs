@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// One item of UISideSliding: eases its RectTransform toward a point while enabled.
+/// </summary>
+public class UIFade : MonoBehaviour {
+    public float moveSpeed = 5f;
+    private UIMoveData moveData;
+
+    void Update() {
+        if (moveData != null)
+        {
+            UITools.UIMoveTo(ref moveData);
+        }
+    }
+
+    public void OnFade(bool fadeOut, Vector2 point) {
+        moveData = new UIMoveData();
+        moveData.trans = GetComponent<RectTransform>();
+        moveData.direct = point;
+        moveData.moveSpeed = moveSpeed;
+    }
+
+    public void OnRealseFade(Vector2 point) {
+        moveData = null;
+        GetComponent<RectTransform>().anchoredPosition = point;
+    }
+}

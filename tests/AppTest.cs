@@ -1,0 +1,53 @@
+// Shared by the tests: each starts the example's scene on a fresh device folder; the engine stand-in
+// is static, so the tests run one at a time.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Vuforia;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class AppTest : IDisposable
+{
+    // No server answers here, so start-up skips the check and starts recognition.
+    protected const string Offline = "file:///nonexistent/service.json";
+
+    protected AppTest()
+    {
+        Player.Reset();
+        Player.device = Directory.CreateTempSubdirectory("device").FullName;
+    }
+
+    public void Dispose()
+    {
+        Player.Reset();
+    }
+
+    // Builds the example's scene and runs start-up for a second.
+    protected static void Start(string serviceUrl = Offline)
+    {
+        Player.Load(() => AppScene.Build(serviceUrl));
+        Player.Run(1);
+    }
+
+    protected static GameObject Find(string name)
+    {
+        return Player.scene.First(g => g.name == name);
+    }
+
+    protected static T Find<T>(string name)
+    {
+        return Find(name).GetComponent<T>();
+    }
+
+    protected static void Track(string target, bool found)
+    {
+        Find<TrackableBehaviour>(target).SetStatus(found ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
+    }
+
+    protected static bool Shown(string name)
+    {
+        return Find(name).activeInHierarchy && Find(name).GetComponentsInChildren<Renderer>(true).Any(r => r.enabled);
+    }
+}
