@@ -31,6 +31,15 @@ public abstract class AppTest : IDisposable
         Player.Run(1);
     }
 
+    // A second start of the app over the same device folder.
+    protected static void Restart(string serviceUrl = Offline)
+    {
+        string device = Player.device;
+        Player.Reset();
+        Player.device = device;
+        Start(serviceUrl);
+    }
+
     protected static GameObject Find(string name)
     {
         return Player.scene.First(g => g.name == name);
