@@ -38,6 +38,7 @@ public class Baseball: MonoBehaviour {
 		switch (baseballStatus) 
 		{
 		case BaseBallStatus.VotedOut:
+			entry=true;
 			VotedOut();
 			break;
 		case BaseBallStatus.HittingBall:
