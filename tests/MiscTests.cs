@@ -7,10 +7,11 @@ using Xunit;
 
 public class MiscTests : AppTest
 {
-    // A ball at A thrown at B 20 units ahead.
+    // A ball at A thrown at B 20 units ahead, entry set as in its scene.
     static Baseball Ball()
     {
         Baseball ball = new GameObject("Ball").AddComponent<Baseball>();
+        ball.entry = true;
         ball.GetComponent<Rigidbody>().useGravity = false;
         ball.pointA = new GameObject("A").transform;
         ball.pointB = new GameObject("B").transform;

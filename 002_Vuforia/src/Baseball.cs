@@ -38,7 +38,6 @@ public class Baseball: MonoBehaviour {
 		switch (baseballStatus) 
 		{
 		case BaseBallStatus.VotedOut:
-			entry=true;
 			VotedOut();
 			break;
 		case BaseBallStatus.HittingBall:
