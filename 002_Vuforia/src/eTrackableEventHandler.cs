@@ -26,6 +26,7 @@ public class eTrackableEventHandler : MonoBehaviour,ITrackableEventHandler {
         mTrackableBehaviour = GetComponent<TrackableBehaviour>();
         if (mTrackableBehaviour) {
             mTrackableBehaviour.RegisterTrackableEventHandler(this);
+            mTrackableBehaviour.enabled = IsTrackable;
         }
 
         OnTrackingLost();
