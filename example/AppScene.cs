@@ -56,23 +56,7 @@ public static class AppScene
         screenShot.ri = Make("ScreenShotPreview", app.transform, false).AddComponent<RawImage>();
         app.AddComponent<eTouchController>();
 
-        GameObject overlay = Make("Overlay", null);
-        overlay.AddComponent<Change2DOverlay>();
-        GameObject manager = Make("ImageTargetManager", null);
-        manager.AddComponent<eImageTargetManager>();
-        manager.AddComponent<eRecognitionUI>();
-        eTargetPositionManager positions = manager.AddComponent<eTargetPositionManager>();
-        positions.OverlayVertical = new List<GameObject> { Anchor("VerticalAnchor", overlay, new Vector3(0, -3, -4)) };
-        positions.OverlayHorizontal = new List<GameObject> { Anchor("HorizontalAnchor", overlay, new Vector3(-3, 0, -4)) };
-        positions.OverlayFront = new List<GameObject> { Anchor("FrontAnchor", overlay, new Vector3(0, 0, -4)) };
-        manager.AddComponent<eTargetController>();
-        manager.AddComponent<eFavoriteManager>().uiRoot = favoriteList;
-        GestureDecorators gestures = manager.AddComponent<GestureDecorators>();
-        gestures.rp.rotateUnit = 100;
-        gestures.mp.moveUnit = 1;
-        gestures.zoomp.minScale = 0.5f;
-        gestures.zoomp.maxScale = 3;
-
+        // The targets come before their manager, so their handlers are ready when it turns tracking off.
         string server = serviceUrl.Substring(0, serviceUrl.LastIndexOf('/'));
         eImageTarget image = Target("ImageTarget", TARGETDATA.TargetMode.IMAGE);
         image.targetTexture = server + "/ImageTarget.png";
@@ -94,6 +78,23 @@ public static class AppScene
         cloud.isTouchEffect = true;
         cloud.playTargetPlayer = true;
         dataSets.cloudTargets.Add(cloud);
+
+        GameObject overlay = Make("Overlay", null);
+        overlay.AddComponent<Change2DOverlay>();
+        GameObject manager = Make("ImageTargetManager", null);
+        manager.AddComponent<eImageTargetManager>();
+        manager.AddComponent<eRecognitionUI>();
+        eTargetPositionManager positions = manager.AddComponent<eTargetPositionManager>();
+        positions.OverlayVertical = new List<GameObject> { Anchor("VerticalAnchor", overlay, new Vector3(0, -3, -4)) };
+        positions.OverlayHorizontal = new List<GameObject> { Anchor("HorizontalAnchor", overlay, new Vector3(-3, 0, -4)) };
+        positions.OverlayFront = new List<GameObject> { Anchor("FrontAnchor", overlay, new Vector3(0, 0, -4)) };
+        manager.AddComponent<eTargetController>();
+        manager.AddComponent<eFavoriteManager>().uiRoot = favoriteList;
+        GestureDecorators gestures = manager.AddComponent<GestureDecorators>();
+        gestures.rp.rotateUnit = 100;
+        gestures.mp.moveUnit = 1;
+        gestures.zoomp.minScale = 0.5f;
+        gestures.zoomp.maxScale = 3;
     }
 
     // An image target with its fixed root/pos/rotation hierarchy; root holds the target's picture.

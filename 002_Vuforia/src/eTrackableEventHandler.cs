@@ -26,7 +26,6 @@ public class eTrackableEventHandler : MonoBehaviour,ITrackableEventHandler {
         mTrackableBehaviour = GetComponent<TrackableBehaviour>();
         if (mTrackableBehaviour) {
             mTrackableBehaviour.RegisterTrackableEventHandler(this);
-            mTrackableBehaviour.enabled = IsTrackable;
         }
 
         OnTrackingLost();
