@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -32,10 +33,20 @@ public class eFavoriteManager : MonoBehaviour {
         if (File.Exists(path))
         {
             favorites = (List<string>)GetComponent<xml>().Load(path, typeof(List<string>));
-            foreach (string name in favorites)
-            {
-                AddItem(name);
-            }
+            StartCoroutine(AddItems());
+        }
+    }
+
+    // On Android the project folder, where the thumbnails are cached, comes from the plugin a
+    // frame later.
+    IEnumerator AddItems() {
+        while (appManager.GetProbjectPath() == null)
+        {
+            yield return null;
+        }
+        foreach (string name in favorites)
+        {
+            AddItem(name);
         }
     }
 
