@@ -51,6 +51,11 @@ public class VideoPlayerHelper
 
     public bool Pause()
     {
+        // A video at its end stays there (REACHED_END): there is nothing to pause.
+        if (GetStatus() == MediaState.REACHED_END)
+        {
+            return true;
+        }
         from = GetCurrentPosition();
         since = Time.time;
         paused = playing;
