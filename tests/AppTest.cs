@@ -22,6 +22,7 @@ public abstract class AppTest : IDisposable
     public void Dispose()
     {
         Player.Reset();
+        Directory.Delete(Player.device, true);
     }
 
     // Builds the example's scene and runs start-up for a second.

@@ -257,11 +257,6 @@ namespace UnityEngine
             keywords.Remove(keyword);
         }
 
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return keywords.Contains(keyword);
-        }
-
         public void SetOverrideTag(string tag, string value)
         {
             tags[tag] = value;
