@@ -52,7 +52,12 @@ public static class Program
                 Player.Send(Find(words[1]), words[2], arg);
                 break;
             case "show":
-                GameObject g = Find(words[1]);
+                GameObject g = Player.scene.FirstOrDefault(o => o.name == words[1]);
+                if (g == null)
+                {
+                    Console.WriteLine(words[1] + ": not in the scene");
+                    break;
+                }
                 bool shown = g.GetComponentsInChildren<Renderer>(true).Any(r => r.enabled) && g.activeInHierarchy;
                 Console.WriteLine(g.name + ": active " + g.activeInHierarchy + ", position " + g.transform.position + ", renderers " + (shown ? "shown" : "hidden"));
                 break;
