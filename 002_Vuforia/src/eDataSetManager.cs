@@ -43,12 +43,19 @@ public class eDataSetManager : MonoBehaviour {
 
     public void SetDataProgress(int index, float value) {
         progress[index] = value;
+        ShowProgress(uiManager, progress);
+    }
+
+    /// <summary>
+    /// Shows the overall percent of the items' progress values in the link tip.
+    /// </summary>
+    public static void ShowProgress(eUiManager ui, float[] progress) {
         float sum = 0;
         foreach (float p in progress)
         {
             sum += p;
         }
-        uiManager.OnShowLinkTipText("正在更新数据-请稍后 " + (int)(sum * 100 / progress.Length) + "%");
+        ui.OnShowLinkTipText("正在更新数据-请稍后 " + (int)(sum * 100 / progress.Length) + "%");
     }
 
     public void SetDataJson(int id, string url) {

@@ -129,12 +129,7 @@ public class eLoadTargetData : MonoBehaviour {
 
     public void SetProgress(int index, float value) {
         progress[index] = value;
-        float sum = 0;
-        foreach (float p in progress)
-        {
-            sum += p;
-        }
-        uiManager.OnShowLinkTipText("正在更新数据-请稍后 " + (int)(sum * 100 / progress.Length) + "%");
+        eDataSetManager.ShowProgress(uiManager, progress);
     }
 
     public void SetTargetPlayer(eTargetPlayer player) {
