@@ -48,13 +48,20 @@ public static class AppScene
         uiTips.updateTip = Make("UpdateTip", app.transform, false);
         uiTips.updateTipText = Make("UpdateTipText", uiTips.updateTip.transform).AddComponent<Text>();
         uiTips.updateCancelButton = Make("UpdateCancel", uiTips.updateTip.transform);
+        uiTips.controllerPanel = Make("ControllerPanel", canvas.transform, false);
+        foreach (string mode in new[] { "MoveMode", "RotateMode", "ScaleMode" })
+        {
+            uiTips.controllerModes.Add(Make(mode, uiTips.controllerPanel.transform));
+        }
         app.AddComponent<eVersionUpdate>();
         eDataSetManager dataSets = app.AddComponent<eDataSetManager>();
-        AppScreenShot screenShot = app.AddComponent<AppScreenShot>();
-        screenShot.uiroot = canvas;
-        screenShot.uiTip = Make("ScreenShotTip", app.transform, false);
-        screenShot.ri = Make("ScreenShotPreview", app.transform, false).AddComponent<RawImage>();
         app.AddComponent<eTouchController>();
+        // On an object of its own: the Android plugin answers ReturePath to every script on the named object.
+        GameObject shot = Make("ScreenShot", null);
+        AppScreenShot screenShot = shot.AddComponent<AppScreenShot>();
+        screenShot.uiroot = canvas;
+        screenShot.uiTip = Make("ScreenShotTip", shot.transform, false);
+        screenShot.ri = Make("ScreenShotPreview", shot.transform, false).AddComponent<RawImage>();
 
         // The targets come before their manager, so their handlers are ready when it turns tracking off.
         string server = serviceUrl.Substring(0, serviceUrl.LastIndexOf('/'));
@@ -64,6 +71,9 @@ public static class AppScene
         image._t = Make("Model", image.transform.Find("root/pos/rotation/targetAniRoot"));
         image._t.AddComponent<MeshRenderer>();
         image._t.AddComponent<BoxCollider>();
+        RuntimeRenderingOperat rendering = image._t.AddComponent<RuntimeRenderingOperat>();
+        rendering.ui = Make("ModelUI", image._t.transform);
+        rendering.m = image._t.GetComponent<MeshRenderer>().material;
         image.playTargetPlayer = true;
         eTargetPlayer player = image._t.AddComponent<eTargetPlayer>();
         ObjectEnabled show = new ObjectEnabled { enabledMode = EnabledMod.Renderer_ON, objects = image._t };

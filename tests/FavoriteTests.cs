@@ -105,7 +105,7 @@ public class FavoriteTests : AppTest
     public void J10_ScreenshotHidesTheUiForTwoFramesAndSavesAPngInDcim()
     {
         Start();
-        Send("AppManager", "OnScreenShot");
+        Send("ScreenShot", "OnScreenShot");
         Player.Frame();
         Assert.False(Find("Canvas").activeSelf);
         Assert.Empty(Shots());
@@ -123,7 +123,7 @@ public class FavoriteTests : AppTest
     {
         Application.platform = RuntimePlatform.IPhonePlayer;
         Start();
-        Send("AppManager", "OnScreenShot");
+        Send("ScreenShot", "OnScreenShot");
         Player.Run(0.1f);
 
         Assert.True(File.Exists(Path.Combine(Application.dataPath, "test.png")));
@@ -134,15 +134,15 @@ public class FavoriteTests : AppTest
     public void ShareModeSavesNothingUntilSaveImageOnDisk()
     {
         Start();
-        Find<AppScreenShot>("AppManager").bCanShare = true;
-        Send("AppManager", "OnScreenShot");
+        Find<AppScreenShot>("ScreenShot").bCanShare = true;
+        Send("ScreenShot", "OnScreenShot");
         Player.Run(0.1f);
 
         Assert.True(Find("ScreenShotPreview").activeSelf);
         Assert.NotNull(Find<RawImage>("ScreenShotPreview").texture);
         Assert.Empty(Shots());
         Assert.False(Find("ScreenShotTip").activeSelf);
-        Send("AppManager", "SaveImageOnDisk");
+        Send("ScreenShot", "SaveImageOnDisk");
         Assert.Single(Shots());
         Assert.True(Find("ScreenShotTip").activeSelf);
     }
@@ -152,7 +152,7 @@ public class FavoriteTests : AppTest
     {
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Start();
-        Send("AppManager", "OnScreenShot");
+        Send("ScreenShot", "OnScreenShot");
         Player.Run(1.9f);
 
         string name = Path.GetFileName(Assert.Single(Shots()));
@@ -171,9 +171,7 @@ public class FavoriteTests : AppTest
         TestUI test = Find("UIManager").AddComponent<TestUI>();
         test.screenShotButton = Find("ScreenShotButton");
         Animator shotAnim = test.screenShotButton.AddComponent<Animator>();
-        RuntimeRenderingOperat look = Find("Model").AddComponent<RuntimeRenderingOperat>();
-        look.m = new Material();
-        look.ui = new GameObject("ModelUI");
+        RuntimeRenderingOperat look = Find<RuntimeRenderingOperat>("Model");
         GameObject button = new GameObject("Button");
         button.transform.parent = Find("uiRoot").transform;
         button.AddComponent<eButtonAnimation>();

@@ -100,6 +100,12 @@ public class GestureTests : AppTest
         Track("ImageTarget", true);
         Assert.Equal(Vector3.one, pos.localScale);
         Assert.Equal(Quaternion.identity, rotation.localRotation);
+        Assert.True(Find("ControllerPanel").activeSelf && Find("RotateMode").activeSelf);
+        Assert.False(Find("MoveMode").activeSelf || Find("ScaleMode").activeSelf);
+        Send("OnSetPositionState");
+        Program.Command(new[] { "send", "AppManager", "OnUpdateTargetControllerState" });
+        Assert.True(Find("MoveMode").activeSelf);
+        Assert.False(Find("RotateMode").activeSelf);
     }
 
     [Fact]
@@ -261,8 +267,7 @@ public class GestureTests : AppTest
     // A label on the screen centre that RayEventClick highlights, over the Model with its renderers.
     static RuntimeRenderingOperat Highlight()
     {
-        RuntimeRenderingOperat rendering = Find("Model").AddComponent<RuntimeRenderingOperat>();
-        rendering.m = new Material();
+        RuntimeRenderingOperat rendering = Find<RuntimeRenderingOperat>("Model");
         rendering.fadeInColor = new Color(1, 1, 1, 0.3f);
         GameObject part = new GameObject("Part");
         part.tag = "1";

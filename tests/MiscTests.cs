@@ -57,11 +57,12 @@ public class MiscTests : AppTest
         return s;
     }
 
-    static UISideSliding Carousel(bool loop)
+    static UISideSliding Carousel(bool loop, UISideSliding.DirectType direct = UISideSliding.DirectType.Left)
     {
         UISideSliding slider = new GameObject("Slider").AddComponent<UISideSliding>();
         slider.timeInterval = 1;
         slider.loop = loop;
+        slider.ToEndDirect = direct;
         for (int i = 0; i < 3; i++)
         {
             slider.ufList.Add(Rect("Item" + i, slider.transform).gameObject.AddComponent<UIFade>());
@@ -165,12 +166,14 @@ public class MiscTests : AppTest
         Assert.True(show.toggle.isOn);
 
         UISideSliding slider = Carousel(false);
+        UISideSliding top = Carousel(false, UISideSliding.DirectType.Top);
         Player.Run(1.1f);
         Assert.Equal(512, X(slider.ufList[0]));
         Assert.InRange(X(slider.ufList[1]), 1, 500);
         Player.Run(0.9f);
         Assert.InRange(X(slider.ufList[1]), 0, 5);
         Assert.Equal(512, X(slider.ufList[2]));
+        Assert.InRange(((RectTransform)top.ufList[1].transform).anchoredPosition.y, -5, 0);
     }
 
     [Fact]

@@ -327,6 +327,14 @@ public class PlayerTests : AppTest
         Program.Command(tapPlay);
         Player.Run(1.1f);
         Assert.Equal(PLAYING, video.CurrentState);
+
+        // A close within the one-second start drops the pending play.
+        Program.Command(new[] { "tap", "540", "1300" });
+        Program.Command(tapPlay);
+        Player.Run(0.5f);
+        Program.Command(new[] { "tap", "540", "1300" });
+        Player.Run(2);
+        Assert.NotEqual(PLAYING, video.CurrentState);
     }
 
     [Fact]

@@ -21,11 +21,13 @@ public class StartupTests : AppTest
         byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
         File.WriteAllBytes(server + "poster.png", png);
         File.WriteAllBytes(server + "button.png", png);
-        foreach (string name in new[] { "Robot.bundle", "Sparkle.bundle", "inside.mp4", "movie.mp4", "music.mp3", "EyesAr.dat" })
+        foreach (string name in new[] { "inside.mp4", "movie.mp4", "music.mp3", "Targets.dat" })
         {
             File.WriteAllText(server + name, name.Split('.')[0]);
         }
-        File.WriteAllText(server + "service.json", ("{'AppURL': 'S/app.html', 'AppInfo': 'news', " + service + ", 'DataSet': ['S/EyesAr.dat', 'S/CloudTarget.json']}").Replace("S/", u).Replace("'", "\""));
+        File.WriteAllText(server + "Robot.bundle", "Robot\nMeshRenderer\nBoxCollider\nVideoPlaybackBehaviour\n");
+        File.WriteAllText(server + "Sparkle.bundle", "Sparkle\nParticleSystem\nObjectDestroy\n");
+        File.WriteAllText(server + "service.json", ("{'AppURL': 'S/app.html', 'AppInfo': 'news', " + service + ", 'DataSet': ['S/Targets.dat', 'S/CloudTarget.json']}").Replace("S/", u).Replace("'", "\""));
         File.WriteAllText(server + "CloudTarget.json", "{\"Json\": \"" + u + "content.json\"}");
         File.WriteAllText(server + "content.json", ("[" + content + "]").Replace("S/", u).Replace("'", "\""));
         return u + "service.json";
@@ -51,7 +53,7 @@ public class StartupTests : AppTest
 
     static string Cache
     {
-        get { return Player.device + "/sdcard/DCIM/IxvaLin/DATA/"; }
+        get { return Player.device + "/sdcard/IxvaLin/DATA/"; }
     }
 
     // A tap spawns the cloud target's touch effect only once InitCloudImageTarget handed it on.
@@ -89,7 +91,7 @@ public class StartupTests : AppTest
         Player.Run(1);
         Assert.False(Find("LinkTip").activeSelf);
         Assert.EndsWith("100%", Find<Text>("LinkTipText").text);
-        Assert.True(File.Exists(Application.persistentDataPath + "/DataSet/EyesAr.dat"));
+        Assert.True(File.Exists(Application.persistentDataPath + "/DataSet/Targets.dat"));
         Assert.Equal("file://" + server + "content.json", Find<eImageTarget>("CloudTarget").jsonUrl);
         Assert.True(Tracking);
     }
@@ -113,7 +115,18 @@ public class StartupTests : AppTest
         Assert.Equal("targetAniRoot", Find("Robot(Clone)").transform.parent.name);
         Assert.False(Has("MODEL"));
         Assert.EndsWith("100%", Find<Text>("LinkTipText").text);
+        Assert.False(Find("LinkTip").activeSelf);
         Assert.True(TapSpawnsTouchEffect());
+
+        // The bundle's ObjectDestroy keeps a dragged effect alive, then ends it once released.
+        GameObject effect = Find("Sparkle(Clone)");
+        Vector3 tapped = effect.transform.position;
+        Input.SetTouches(new Touch { position = new Vector2(300, 100), phase = TouchPhase.Moved });
+        Assert.DoesNotContain("Exception", Logged(() => Player.Run(3.5f)));
+        Assert.NotEqual(tapped, effect.transform.position);
+        Input.SetTouches();
+        Player.Run(3.1f);
+        Assert.False(effect);
     }
 
     [Fact]
@@ -127,7 +140,7 @@ public class StartupTests : AppTest
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Program.Command(new[] { "send", "AppManager", "OnClickRestart" });
         Player.Run(1);
-        Assert.True(File.Exists(Application.persistentDataPath + "/DataSet/EyesAr.dat"));
+        Assert.True(File.Exists(Application.persistentDataPath + "/DataSet/Targets.dat"));
         Assert.True(Tracking);
 
         Player.Reset();
@@ -147,7 +160,7 @@ public class StartupTests : AppTest
         Player.Run(1);
 
         Assert.True(Find("CanUseTip").activeSelf);
-        Assert.False(File.Exists(Application.persistentDataPath + "/DataSet/EyesAr.dat"));
+        Assert.False(File.Exists(Application.persistentDataPath + "/DataSet/Targets.dat"));
         Assert.False(Tracking);
     }
 
@@ -218,18 +231,15 @@ public class StartupTests : AppTest
         Player.Run(1);
         Assert.True(Has("Robot(Clone)"));
         Assert.True(Has("MODEL"));
+        Assert.True(Find("LinkTip").activeSelf);
         Assert.False(TapSpawnsTouchEffect());
 
         Player.Reset();
         Player.Load(() => AppScene.Build(Serve(Service, model)));
-        for (int i = 0; i < 60 && !Has("Robot(Clone)"); i++)
-        {
-            Player.Frame();
-        }
-        VideoPlaybackBehaviour video = Find("Robot(Clone)").AddComponent<VideoPlaybackBehaviour>();
-        video.enabled = false;
-        Player.Run(1);
+        Player.Run(2);
+        VideoPlaybackBehaviour video = Find<VideoPlaybackBehaviour>("Robot(Clone)");
         Assert.True(video.enabled);
+        Assert.EndsWith("DATA/Video/inside.mp4", video.m_path);
         Assert.Equal(VideoPlayerHelper.MediaState.READY, video.CurrentState);
         Assert.False(Has("MODEL"));
         Assert.True(TapSpawnsTouchEffect());

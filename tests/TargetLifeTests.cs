@@ -93,6 +93,7 @@ public class TargetLifeTests : AppTest
     {
         Start();
         Assert.True(Folders(Player.device + "/sdcard/IxvaLin", Application.persistentDataPath + "/Favorite"));
+        Assert.False(Directory.Exists(Player.device + "/sdcard/DCIM/IxvaLin/DATA"));
     }
 
     // A target of its own with handler T and a child with a renderer, a collider and a wireframe.
@@ -125,8 +126,11 @@ public class TargetLifeTests : AppTest
         Player.Frame();
 
         Assert.True(Shows(def, TrackableBehaviour.Status.TRACKED));
-        Assert.False(Tracking("ImageTarget") || Tracking("CloudTarget"));
+        Assert.True(Tracking("ImageTarget") && Tracking("CloudTarget"));
         Assert.False(Shows(def, TrackableBehaviour.Status.NOT_FOUND));
+        Track("ImageTarget", true);
+        Player.Run(1);
+        Assert.True(Shown("Model"));
         Assert.True(Shows(wire, TrackableBehaviour.Status.TRACKED) && wire.GetComponent<WireframeBehaviour>().enabled);
         Assert.False(Shows(wire, TrackableBehaviour.Status.EXTENDED_TRACKED) || wire.GetComponent<WireframeBehaviour>().enabled);
         Assert.False(plain.enabled);
@@ -154,6 +158,7 @@ public class TargetLifeTests : AppTest
         Start();
         Find<eAppManager>("AppManager").IsExhibition = true;
         Track("ImageTarget", true);
+        Assert.True(Tracking("ImageTarget") && !Tracking("CloudTarget"));
         Player.Run(1);
         Track("ImageTarget", false);
         Player.Run(2);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Undoes every PlayVideoEvent: its video stops and hides, it may trigger again, and the marks return.
+/// Undoes every PlayVideoEvent: its pending start is dropped, its video stops and hides, it may trigger again, and the marks return.
 /// </summary>
 public class CloseVideo : MonoBehaviour {
 
@@ -9,6 +9,7 @@ public class CloseVideo : MonoBehaviour {
         PlayVideoEvent[] events = FindObjectsOfType<PlayVideoEvent>();
         foreach (PlayVideoEvent e in events)
         {
+            e.StopAllCoroutines();
             e.videoPlayer.GetComponent<eVideoPlayer>().Stop();
             e.videoPlayer.gameObject.SetActive(false);
             e.triggered = false;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One item of UISideSliding: eases its RectTransform toward a point while enabled.
+/// One item of UISideSliding: eases its RectTransform toward a point on both axes while enabled.
 /// </summary>
 public class UIFade : MonoBehaviour {
     public float moveSpeed = 5f;
@@ -10,7 +10,8 @@ public class UIFade : MonoBehaviour {
     void Update() {
         if (moveData != null)
         {
-            UITools.UIMoveTo(ref moveData);
+            // Both axes: UITools.UIMoveTo moves x only, which a Top or Bottom carousel cannot use.
+            moveData.trans.anchoredPosition = Vector2.Lerp(moveData.trans.anchoredPosition, moveData.direct, Time.deltaTime * moveData.moveSpeed);
         }
     }
 

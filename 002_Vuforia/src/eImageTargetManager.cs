@@ -51,7 +51,11 @@ public class eImageTargetManager : MonoBehaviour {
     }
 
     public void OneRecognition(bool val) {
-        OnSetOther(currentTarget == null ? null : currentTarget.GetComponent<eTrackableEventHandler>(), val);
+        // With no current target, turning the others off would turn off the one just found.
+        if (currentTarget != null || val)
+        {
+            OnSetOther(currentTarget == null ? null : currentTarget.GetComponent<eTrackableEventHandler>(), val);
+        }
     }
 
     public int OnGetCurrentCamera() {

@@ -4,8 +4,8 @@ using LitJson;
 
 /// <summary>
 /// On a cloud target: downloads its content list (eImageTarget.jsonUrl), puts one eLoadData where
-/// that loader expects it for each entry, shows the percent, and sets the target up once every item
-/// is done.
+/// that loader expects it for each entry, shows the percent in the link tip while they load, and
+/// sets the target up once every item is done.
 /// </summary>
 public class eLoadTargetData : MonoBehaviour {
 
@@ -52,6 +52,7 @@ public class eLoadTargetData : MonoBehaviour {
         }
         progress = new float[count];
         done = new bool[count];
+        uiManager.OnShowLinkTip(true);
 
         int index = 0;
         for (int i = 0; i < list.Count; i++)
@@ -145,6 +146,7 @@ public class eLoadTargetData : MonoBehaviour {
                 return;
             }
         }
+        uiManager.OnShowLinkTip(false);
         target.InitCloudImageTarget(video, audioPlayer, buttons, targetPlayer);
     }
 }

@@ -20,6 +20,11 @@ public class eUiManager : MonoBehaviour {
     public GameObject updateTip;
     public Text updateTipText;
     public GameObject updateCancelButton;
+    public GameObject controllerPanel;
+    /// <summary>
+    /// One object a mode, in eTargetController.GetControllerState's numbering: move, rotate, scale.
+    /// </summary>
+    public List<GameObject> controllerModes = new List<GameObject>();
 	// Use this for initialization
 	void Awake () {
         manager = (eImageTargetManager)FindObjectOfType(typeof(eImageTargetManager));
@@ -135,13 +140,17 @@ public class eUiManager : MonoBehaviour {
 
     public void OnTargetController(bool open)
     {
-        
+        controllerPanel.SetActive(open);
         OnUpdateTargetControllerState();
     }
 
     public void OnUpdateTargetControllerState()
     {
-
+        int state = controller.GetControllerState();
+        for (int i = 0; i < controllerModes.Count; i++)
+        {
+            controllerModes[i].SetActive(i == state);
+        }
     }
 
     /// <summary>

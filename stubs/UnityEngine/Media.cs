@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): downloads (WWW), textures with real PNG through
-// BigGustave, asset bundles, audio, animators, particle systems and the Android Java bridge.
+// BigGustave, asset bundles (a text file: the main asset's name, then the prefab's component type
+// names, one a line), audio, animators, particle systems and the Android Java bridge.
 using System;
 using System.IO;
 using System.Linq;
@@ -98,10 +99,11 @@ namespace UnityEngine
             get { return new AudioClip { name = Path.GetFileNameWithoutExtension(url) }; }
         }
 
-        // The engine's bundle format is its own; here a bundle is a text file naming its main asset.
+        // The engine's bundle format is its own; here a bundle is a text file: the main asset's name on
+        // its first line, then the prefab's component type names, one a line.
         public AssetBundle assetBundle
         {
-            get { return new AssetBundle(text.Trim()); }
+            get { return new AssetBundle(text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray()); }
         }
     }
 
@@ -184,10 +186,12 @@ namespace UnityEngine
     public sealed class AssetBundle : Object
     {
         readonly Object main;
+        readonly string[] components;
 
-        internal AssetBundle(string mainAssetName)
+        internal AssetBundle(string[] lines)
         {
-            main = new Object { name = mainAssetName };
+            main = new Object { name = lines[0] };
+            components = lines.Skip(1).ToArray();
         }
 
         public Object mainAsset
@@ -195,21 +199,31 @@ namespace UnityEngine
             get { return main; }
         }
 
-        // A prefab of that name, outside the scene, with a MeshRenderer and a BoxCollider.
+        // A prefab of that name, outside the scene, with the bundle's components (types found by name
+        // among the loaded assemblies).
         public Object LoadAsset(string name, Type type)
         {
             Player.makingPrefab = true;
             try
             {
                 GameObject prefab = new GameObject(name);
-                prefab.AddComponent<MeshRenderer>();
-                prefab.AddComponent<BoxCollider>();
+                foreach (string component in components)
+                {
+                    prefab.AddComponent(ComponentType(component));
+                }
                 return prefab;
             }
             finally
             {
                 Player.makingPrefab = false;
             }
+        }
+
+        static Type ComponentType(string name)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .SelectMany(a => new[] { a.GetType(name), a.GetType("UnityEngine." + name) })
+                .First(t => t != null);
         }
 
         public void Unload(bool unloadAllLoadedObjects)
