@@ -56,6 +56,23 @@ public abstract class AppTest : IDisposable
         Find<TrackableBehaviour>(target).SetStatus(found ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
     }
 
+    // What the act prints (Debug.Log goes to standard output).
+    protected static string Logged(Action act)
+    {
+        TextWriter output = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(output);
+        }
+        return log.ToString();
+    }
+
     protected static bool Shown(string name)
     {
         return Find(name).activeInHierarchy && Find(name).GetComponentsInChildren<Renderer>(true).Any(r => r.enabled);

@@ -86,16 +86,6 @@ public class FavoriteTests : AppTest
         Assert.Single(Favorites().Split("ImageTarget").Skip(1));
     }
 
-    static string Logged(System.Action act)
-    {
-        TextWriter console = System.Console.Out;
-        StringWriter log = new StringWriter();
-        System.Console.SetOut(log);
-        act();
-        System.Console.SetOut(console);
-        return log.ToString();
-    }
-
     static string[] Shots()
     {
         return Directory.GetFiles(Path.Combine(Player.device, "sdcard/DCIM/IxvaLin"));

@@ -63,22 +63,6 @@ public class StartupTests : AppTest
         return Has("Sparkle(Clone)");
     }
 
-    static string Logged(Action act)
-    {
-        TextWriter output = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(output);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void J1_ServiceCheckLoadsTheDataSetsThenStartsRecognition()
     {

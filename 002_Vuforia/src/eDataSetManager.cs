@@ -64,12 +64,9 @@ public class eDataSetManager : MonoBehaviour {
 
     public void SetDataProgressDone(int index) {
         done[index] = true;
-        foreach (bool d in done)
+        if (System.Array.Exists(done, d => !d))
         {
-            if (!d)
-            {
-                return;
-            }
+            return;
         }
         uiManager.OnShowLinkTip(false);
         foreach (eImageTarget target in cloudTargets)

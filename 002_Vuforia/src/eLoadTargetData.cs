@@ -139,12 +139,9 @@ public class eLoadTargetData : MonoBehaviour {
 
     public void SetTargetDone(int index) {
         done[index] = true;
-        foreach (bool d in done)
+        if (System.Array.Exists(done, d => !d))
         {
-            if (!d)
-            {
-                return;
-            }
+            return;
         }
         uiManager.OnShowLinkTip(false);
         target.InitCloudImageTarget(video, audioPlayer, buttons, targetPlayer);
