@@ -109,15 +109,16 @@ public class FavoriteTests : AppTest
     }
 
     [Fact]
-    public void OnIosTheShotGoesToDataPathThenIntoThePhotoAlbum()
+    public void OnIosTheShotGoesToPersistentDataPathThenIntoThePhotoAlbum()
     {
         Application.platform = RuntimePlatform.IPhonePlayer;
         Start();
         Send("ScreenShot", "OnScreenShot");
         Player.Run(0.1f);
 
-        Assert.True(File.Exists(Path.Combine(Application.dataPath, "test.png")));
-        Assert.True(File.Exists(Path.Combine(Player.device, "PhotosAlbum/test.png")));
+        string shot = Assert.Single(Directory.GetFiles(Application.persistentDataPath, "*.png"));
+        Assert.True(File.Exists(Path.Combine(Player.device, "PhotosAlbum", Path.GetFileName(shot))));
+        Assert.False(File.Exists(Path.Combine(Application.dataPath, "test.png")));
     }
 
     [Fact]

@@ -32,8 +32,9 @@ public class GestureTests : AppTest
     public void TouchEffect_TapThatMissesSpawns400AlongTheRay()
     {
         Start();
+        Find<eImageTarget>("CloudTarget").isOnSurface = true;
         TouchEffect(false);
-        Program.Command(new[] { "tap", "540", "1900" });
+        Assert.DoesNotContain("Exception", Logged(() => Program.Command(new[] { "tap", "540", "1900" })));
         Assert.Equal(400f, Vector3.Distance(new Vector3(0, 0, -10), Find("Sparkle(Clone)").transform.position), 2);
     }
 
@@ -82,6 +83,8 @@ public class GestureTests : AppTest
         Pinch(200, 0);
         Assert.Equal(1f, pos.localPosition.x, 0.05f);
         Assert.Equal(Vector3.one, zoom.localScale);
+        Pinch(700, 1, 0.1f);
+        Assert.True(zoom.localScale.x > 1);
         Pinch(700, 10);
         Assert.Equal(3f, zoom.localScale.x, 0.01f);
         Assert.Equal(1f, pos.localPosition.x, 0.05f);
@@ -197,6 +200,10 @@ public class GestureTests : AppTest
         Program.Command(new[] { "send", "Model", "HeightLightOperat" });
         Player.Run(3);
         Assert.Equal(0.5f, model.color.r, 0.02f);
+        rendering.hightLightAbledo = Color.white;
+        Program.Command(new[] { "send", "Model", "HeightLightOperat" });
+        Player.Run(3);
+        Assert.Equal(1f, model.color.r, 0.02f);
         Test test = Find("Part").AddComponent<Test>();
         test.mrd = Find<MeshRenderer>("Model");
         test.mrd2 = Find<MeshRenderer>("Part");
@@ -211,14 +218,36 @@ public class GestureTests : AppTest
     public void Highlight_TaggedRendererGoesOpaqueWhileTheOthersFade()
     {
         Start();
-        Highlight();
-        Program.Command(new[] { "tap", "540", "960" });
-        Player.Run(3);
-        Material model = Find<MeshRenderer>("Model").material, part = Find<MeshRenderer>("Part").material;
+        Highlight().rd.Add(new GameObject("Other").AddComponent<MeshRenderer>());
+        Material model = Find<MeshRenderer>("Model").material, part = Find<MeshRenderer>("Part").material, other = Find<MeshRenderer>("Other").material;
+        model.color = new Color(1, 1, 1, 0.35f);
+        // A press held past the label's six seconds fires it once.
+        Input.SetTouches(new Touch { position = new Vector2(540, 960), phase = TouchPhase.Began });
+        Player.Run(6.5f);
+        Assert.Equal(new[] { "In", "Out" }, Find<Animator>("Label").triggers);
         Assert.Equal(0.3f, model.color.a, 0.02f);
+        Assert.Equal(0.3f, other.color.a, 0.02f);
         Assert.Equal(3f, model.GetFloat("_Mode"));
         Assert.Equal(1f, part.color.a);
         Assert.Equal(0f, part.GetFloat("_Mode"));
+    }
+
+    [Fact]
+    public void Fade_CutoutIsOpaqueBlendAndAFadeInComesBackToOpaque()
+    {
+        Start();
+        RuntimeRenderingOperat rendering = Find<RuntimeRenderingOperat>("Model");
+        Material model = Find<MeshRenderer>("Model").material;
+        rendering.fadeOutColor = new Color(1, 1, 1, 0.2f);
+        rendering.AlphaOperat(RuntimeRenderingOperat.Renderingtype.CUTOUT, RuntimeRenderingOperat.FadeType.OUT, "1");
+        Assert.Equal(1, model.GetInt("_SrcBlend"));
+        Assert.Equal(0, model.GetInt("_DstBlend"));
+        Player.Run(3);
+        Assert.Equal(0.2f, model.color.a, 0.02f);
+        rendering.AlphaOperat(RuntimeRenderingOperat.Renderingtype.FADE, RuntimeRenderingOperat.FadeType.IN, "1");
+        Player.Run(3);
+        Assert.Equal(1f, model.color.a);
+        Assert.Equal(0f, model.GetFloat("_Mode"));
     }
 
     [Fact]
@@ -315,12 +344,12 @@ public class GestureTests : AppTest
     }
 
     // Two moving fingers `apart` pixels apart, each moving `spread` pixels outward a frame, for a second.
-    static void Pinch(float apart, float spread)
+    static void Pinch(float apart, float spread, float seconds = 1)
     {
         Touch a = new Touch { position = new Vector2(540 - apart / 2, 960), deltaPosition = new Vector2(-spread, 0), phase = TouchPhase.Moved };
         Touch b = new Touch { position = new Vector2(540 + apart / 2, 960), deltaPosition = new Vector2(spread, 0), phase = TouchPhase.Moved };
         Input.SetTouches(a, b);
-        Player.Run(1);
+        Player.Run(seconds);
     }
 
     static void Near(Vector3 expected, Vector3 actual)

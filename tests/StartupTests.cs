@@ -196,27 +196,40 @@ public class StartupTests : AppTest
     }
 
     [Fact]
-    public void FailedItem_LeavesItsTargetIncomplete()
+    public void FailedItems_StillLetTheTargetBeSetUp()
     {
-        Start(Serve(Service, "{'Type': 'TEXTURE', 'Url': 'S/missing.png'}, {'Type': 'TOUCH', 'Url': 'S/Sparkle.bundle'}"));
+        Start(Serve(Service, "{'Type': 'TEXTURE', 'Url': 'S/missing.png'}, {'Type': 'MODEL', 'Url': 'S/missing.bundle', 'InsideVideo': 'S/inside.mp4'}, {'Type': 'TOUCH', 'Url': 'S/Sparkle.bundle'}"));
         Player.Run(1);
 
         Assert.Null(Find<Renderer>("TEXTURE").material.mainTexture);
         Assert.False(File.Exists(Cache + "Image/missing.png"));
-        Assert.NotNull(Find<eLoadData>("TEXTURE"));
-        Assert.False(TapSpawnsTouchEffect());
+        Assert.Null(Find<eLoadData>("TEXTURE"));
+        Assert.False(Has("MODEL"));
+        Assert.False(Find("LinkTip").activeSelf);
+        Assert.True(TapSpawnsTouchEffect());
     }
 
     [Fact]
-    public void Model_WaitsForItsInsideVideo()
+    public void FailedDataSet_StillStartsRecognition()
+    {
+        string url = Serve();
+        File.Delete(server + "Targets.dat");
+        Start(url);
+
+        Assert.False(Find("LinkTip").activeSelf);
+        Assert.True(Tracking);
+    }
+
+    [Fact]
+    public void Model_WaitsForItsInsideVideo_AFailedOneIsLeftOut()
     {
         const string model = "{'Type': 'MODEL', 'Url': 'S/Robot.bundle', 'InsideVideo': 'S/inside.mp4'}, {'Type': 'TOUCH', 'Url': 'S/Sparkle.bundle'}";
         Start(Serve(Service, model.Replace("inside", "missing")));
         Player.Run(1);
         Assert.True(Has("Robot(Clone)"));
-        Assert.True(Has("MODEL"));
-        Assert.True(Find("LinkTip").activeSelf);
-        Assert.False(TapSpawnsTouchEffect());
+        Assert.False(Has("MODEL"));
+        Assert.False(Find("LinkTip").activeSelf);
+        Assert.True(TapSpawnsTouchEffect());
 
         Player.Reset();
         Player.Load(() => AppScene.Build(Serve(Service, model)));

@@ -193,6 +193,16 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
+    public void HiddenImageTargetsComeBackWhenShownAgain()
+    {
+        Start();
+        Do("send ImageTargetManager OnOpenAllImageTarget false");
+        Assert.False(Find("ImageTarget").activeSelf || Find("CloudTarget").activeSelf);
+        Do("send ImageTargetManager OnOpenAllImageTarget true");
+        Assert.True(Find("ImageTarget").activeSelf && Find("CloudTarget").activeSelf);
+    }
+
+    [Fact]
     public void FrontCameraThatCannotStartFallsBackToTheBackOne()
     {
         Start();

@@ -105,6 +105,7 @@ public class AppScreenShot: MonoBehaviour {
 		
 				int width = Screen.width;
 				int height = Screen.height;
+				Destroy (_screenshot);
 				// RGB24 reads the full screen without alpha, as a PNG of the visible frame.
 				_screenshot = new Texture2D (width, height, TextureFormat.RGB24, false);
 				_screenshot.ReadPixels (new Rect (0, 0, width, height), 0, 0);
@@ -164,11 +165,11 @@ public class AppScreenShot: MonoBehaviour {
 		
 				if (Application.platform == RuntimePlatform.IPhonePlayer) {				
 
-						FileStream fs=new FileStream(Application.dataPath+"/test.png",FileMode.Create);
+						FileStream fs=new FileStream(Application.persistentDataPath+_fileName,FileMode.Create);
 
 						fs.Write(bytes,0,bytes.Length);
 						fs.Close();					
-						_iosAlbum.Save(Application.dataPath+"/test.png");
+						_iosAlbum.Save(Application.persistentDataPath+_fileName);
 				}
 
 				_tipTime = 0.0f;

@@ -10,11 +10,10 @@ public class RayEventClick : MonoBehaviour
     {
         uiLookatMainCameras.AddRange(FindObjectsOfType<UILookatMainCamera>());
     }
-    private void FixedUpdate()
+    private void Update()
     {
-        // This runs in FixedUpdate while the button is held down, so one press can fire the same
-        // events on several physics steps.
-        if (Input.GetMouseButton(0))
+        // Runs once on the frame the button goes down, so one press fires the events once.
+        if (Input.GetMouseButtonDown(0))
         {
             ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             //创建一条射线，射线的起点是摄像机

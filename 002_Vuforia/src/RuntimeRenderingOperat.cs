@@ -97,8 +97,8 @@ public class RuntimeRenderingOperat : MonoBehaviour
                         default:
                             break;
                     }
-                    // Each material gets its own coroutine. The field keeps only the one started
-                    // last.
+                    // Each material gets its own coroutine, which ends by itself. The field keeps
+                    // only the one started last.
                     StartCoroutine(materialCoroutine);
                 }
             }
@@ -147,8 +147,8 @@ public class RuntimeRenderingOperat : MonoBehaviour
                     item.color = new Color(item.color.r, item.color.g, item.color.b, 1);
                     break;
                 case 1://镂空
-                    item.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
-                    item.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                    item.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+                    item.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.Zero);
                     item.SetInt("_ZWrite", 1);
                     item.EnableKeyword("_ALPHATEST_ON");
                     item.DisableKeyword("_ALPHABLEND_ON");
@@ -184,14 +184,14 @@ public class RuntimeRenderingOperat : MonoBehaviour
         }
     }
     /// <summary>
-    /// This only fades downward: it loops while alpha is above the target by more than 0.015. At 60
-    /// fps with fadeRate 2, each frame closes about 3.3% of the gap, so going from 1 to 0 takes
-    /// about 2 seconds.
+    /// Fades up or down: it loops while alpha is more than 0.015 from the target. At 60 fps with
+    /// fadeRate 2, each frame closes about 3.3% of the gap, so going from 1 to 0 takes about 2
+    /// seconds.
     /// </summary>
     IEnumerator ChangeAlpha(Material mat, float color)//Color.a渐变
     {
 
-        while (mat.color.a - color > 0.015f)
+        while (Mathf.Abs(mat.color.a - color) > 0.015f)
         {
             yield return null;
             mat.color = Color.Lerp(mat.color, new Color(mat.color.r, mat.color.g, mat.color.b, color), Time.deltaTime * fadeRate);
@@ -206,17 +206,17 @@ public class RuntimeRenderingOperat : MonoBehaviour
                 SwapMode(rd[i], renderingType);
             }
         }
-        StopCoroutine(materialCoroutine);
+        yield break;
     }
     IEnumerator ChangeAbledos(Material mat, Color color)//Color渐变
     {
-        // Only the red channel decides when to stop, and only while red is above the target's red.
-        while (mat.color.r - color.r > 0.015f)
+        // Runs until each of red, green and blue is within 0.015 of the target, up or down.
+        while (Mathf.Abs(mat.color.r - color.r) > 0.015f || Mathf.Abs(mat.color.g - color.g) > 0.015f || Mathf.Abs(mat.color.b - color.b) > 0.015f)
         {
             yield return null;
             mat.color = Color.Lerp(mat.color, color, Time.deltaTime * fadeRate);
         }
         Debug.Log("Over");
-        StopCoroutine(materialCoroutine);
+        yield break;
     }
 }

@@ -3,11 +3,11 @@ public class ZoomOperation : GestureOperation
 {
     ZoomParamater zoomParamater;
     /// <summary>
-    /// Starts at 0 and builds up across gestures, separate from the target's real scale. It is not
-    /// clamped itself, so after overshooting maxScale the pinch must undo the excess before the
-    /// scale shrinks.
+    /// Starts at 1, the normal scale, and builds up across gestures, separate from the target's real
+    /// scale. It is not clamped itself, so after overshooting maxScale the pinch must undo the
+    /// excess before the scale shrinks.
     /// </summary>
-    private float curScale ;
+    private float curScale = 1;
     public float perspectiveZoomSpeed = 0.1f;
     public float orthoZoomSpeed = 0.5f;
     public ZoomOperation(ZoomParamater zoomParamater)

@@ -52,11 +52,11 @@ public class eBillborad : MonoBehaviour
         if (isRestRot)
         {
 
-            // Closes about 8% of the gap per frame at 60 fps (5/60), then snaps once the Euler
-            // angles are within 0.01.
+            // Closes about 8% of the gap per frame at 60 fps (5/60), then snaps once the angle
+            // between the rotations is within 0.01 degrees.
             transform.localRotation = Quaternion.Slerp(transform.localRotation, restRotation, Time.deltaTime * 5f);
 
-            if (Vector3.Distance(transform.localRotation.eulerAngles, restRotation.eulerAngles) < 0.01f)
+            if (Quaternion.Angle(transform.localRotation, restRotation) < 0.01f)
             {
                 transform.localRotation = restRotation;
                 isRestRot = false;

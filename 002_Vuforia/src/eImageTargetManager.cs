@@ -216,7 +216,8 @@ public class eImageTargetManager : MonoBehaviour {
     }
 
     public void OnOpenAllImageTarget(bool open) {
-        eTrackableEventHandler[] tables = (eTrackableEventHandler[])eTrackableEventHandler.FindObjectsOfType(typeof(eTrackableEventHandler));
+        // Hidden targets are inactive, so they are looked up among all objects, not only active ones.
+        eTrackableEventHandler[] tables = (eTrackableEventHandler[])Resources.FindObjectsOfTypeAll(typeof(eTrackableEventHandler));
         foreach (eTrackableEventHandler event1 in tables)
         {
             event1.gameObject.SetActive(open);

@@ -40,7 +40,7 @@ public class eLoadData : MonoBehaviour {
 
     /// <summary>
     /// Models finish asynchronously: done is reported only once the model and, if used, its inside
-    /// video are both ready, and then this loader object is destroyed.
+    /// video have both loaded or failed, and then this loader object is destroyed.
     /// </summary>
     void Update() {
 
@@ -59,9 +59,9 @@ public class eLoadData : MonoBehaviour {
         {
             if (useInside)
             {
-                if (_isLoaddoneInsideVideo && model != null)
+                if (_isLoaddoneInsideVideo)
                 {
-                    if (model.GetComponentInChildren<VideoPlaybackBehaviour>() != null)
+                    if (model != null && model.GetComponentInChildren<VideoPlaybackBehaviour>() != null)
                     {
                         model.GetComponentInChildren<VideoPlaybackBehaviour>().m_path = "file:///" + insideVideoPath;
                         Debug.Log("Set Video URL : file:///" + insideVideoPath);
@@ -122,8 +122,7 @@ public class eLoadData : MonoBehaviour {
 
         yield return insideVideo;
 
-        // On error the done flag stays false, so Update never finishes the model and the loader
-        // remains.
+        // On error the model goes on without its inside video, and the video's index is done.
         if (insideVideo.error == null)
         {
             _isLoadInsideVideo = false;
@@ -134,6 +133,9 @@ public class eLoadData : MonoBehaviour {
         }
         else {
             Debug.Log("TargetPlayer Inside Video Load Error : " + insideVideo.error);
+            _isLoadInsideVideo = false;
+            useInside = false;
+            loadTarget.SetTargetDone(insideVideoIndex);
         }
     }
 
@@ -282,9 +284,16 @@ public class eLoadData : MonoBehaviour {
         else {
             Debug.Log("Target Data Load Error :" + url);
             Debug.Log("Target Data Load Error :" + targetData.error);
-            // Failures are only logged; no done is reported, so the caller's progress for this
-            // index stays incomplete.
+            // A failed item still finishes, as above, so the target is set up with what did load.
             _isLoading = false;
+            if (type == TARGETDATA.TargetLoadType.MODEL)
+            {
+                _isLoaddone = true;
+            }
+            else {
+                loadTarget.SetTargetDone(index);
+                Destroy(this);
+            }
         }
     }
 }

@@ -80,6 +80,11 @@ public class eLoadDataSet : MonoBehaviour {
             manager.SetDataProgressDone(ind);
             Destroy(this.gameObject);
         }
+        else {
+            // A failed download still ends, so the others and the app's start are not held up.
+            manager.SetDataProgressDone(ind);
+            Destroy(this.gameObject);
+        }
 
 
 

@@ -121,9 +121,8 @@ public class eTouchController : MonoBehaviour
 
 								_currentEffect.transform.localScale = new Vector3 (scale, scale, scale);
 
-								// On surface it follows the hit object; this assumes a hit, since
-								// target is null on a miss outside surface mode.
-								if (mOnSurface) {
+								// On surface it follows the hit object; a miss has none to follow.
+								if (mOnSurface && target != null) {
 										_currentEffect.transform.parent = target.transform;
 								}
 						} else if (_currentEffect == null) {
@@ -136,7 +135,7 @@ public class eTouchController : MonoBehaviour
 
 								_currentEffect.transform.localScale = new Vector3 (scale, scale, scale);
 
-								if (mOnSurface) {
+								if (mOnSurface && target != null) {
 										_currentEffect.transform.parent = target.transform;
 								}
 						} else {

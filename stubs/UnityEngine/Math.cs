@@ -195,6 +195,13 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(half));
         }
 
+        // The angle in degrees of the turn from a to b.
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            double dot = Math.Abs((double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w);
+            return (float)(2.0 * Math.Acos(Math.Min(dot, 1.0)) * 180.0 / Math.PI);
+        }
+
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp(t, 0f, 1f);
@@ -368,6 +375,8 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)MathF.Round(f);
 
         public static float Atan(float f) => MathF.Atan(f);
+
+        public static float Abs(float f) => MathF.Abs(f);
     }
 
     public static class Random

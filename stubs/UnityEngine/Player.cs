@@ -138,9 +138,9 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<Component> Live(Type type)
+        internal static IEnumerable<Component> Live(Type type, bool inactive = false)
         {
-            return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c));
+            return scene.Where(g => inactive || g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c));
         }
 
         static List<MonoBehaviour> Behaviours()
@@ -641,6 +641,15 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             return null;
+        }
+
+        // The components of that type on every object of the scene, active or not; no assets are loaded.
+        public static Object[] FindObjectsOfTypeAll(Type type)
+        {
+            Component[] found = Player.Live(type, true).ToArray();
+            Array result = Array.CreateInstance(type, found.Length);
+            Array.Copy(found, result, found.Length);
+            return (Object[])result;
         }
 
         public static AsyncOperation UnloadUnusedAssets()
