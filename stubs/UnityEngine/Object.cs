@@ -83,7 +83,13 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            List<Component> found = Player.Live(type).ToList();
+            return Typed(type, Player.Live(type));
+        }
+
+        // The components in an array of that type, so that callers may cast it.
+        internal static Object[] Typed(Type type, IEnumerable<Component> components)
+        {
+            List<Component> found = components.ToList();
             Array result = Array.CreateInstance(type, found.Count);
             for (int i = 0; i < found.Count; i++)
             {

@@ -646,10 +646,7 @@ namespace UnityEngine
         // The components of that type on every object of the scene, active or not; no assets are loaded.
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
-            Component[] found = Player.Live(type, true).ToArray();
-            Array result = Array.CreateInstance(type, found.Length);
-            Array.Copy(found, result, found.Length);
-            return (Object[])result;
+            return Object.Typed(type, Player.Live(type, true));
         }
 
         public static AsyncOperation UnloadUnusedAssets()
