@@ -77,13 +77,6 @@ namespace UnityEngine
             return keysDown.Contains(key);
         }
 
-        // Host side: the mouse, held or not, until the next call.
-        public static void SetMouse(Vector3 position, bool press)
-        {
-            mouse = position;
-            pressed = press;
-        }
-
         // Host side: the touches of the next frame. Began lasts one frame, then the touch stays
         // stationary; an ended touch goes away after its frame. As on a phone, the first touch also
         // moves the mouse and holds button 0.

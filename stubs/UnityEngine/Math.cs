@@ -398,8 +398,6 @@ namespace UnityEngine
         public float m20, m21, m22, m23;
         public float m30, m31, m32, m33;
 
-        public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
-
         // OpenGL-style: camera looks down -Z, depth maps to clip space [-1, 1].
         public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
         {
