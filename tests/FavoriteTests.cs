@@ -32,7 +32,7 @@ public class FavoriteTests : AppTest
     }
 
     [Fact]
-    public void J5_FavouriteIsSavedListedOpenedAndClosedBackToTheList()
+    public void FavouriteIsSavedListedOpenedAndClosedBackToTheList()
     {
         Start();
         Thumbnail();
@@ -92,7 +92,7 @@ public class FavoriteTests : AppTest
     }
 
     [Fact]
-    public void J10_ScreenshotHidesTheUiForTwoFramesAndSavesAPngInDcim()
+    public void ScreenshotHidesTheUiForTwoFramesAndSavesAPngInDcim()
     {
         Start();
         Send("ScreenShot", "OnScreenShot");
@@ -155,7 +155,7 @@ public class FavoriteTests : AppTest
     }
 
     [Fact]
-    public void J25_UiButtonsShowHideAndPlay()
+    public void UiButtonsShowHideAndPlay()
     {
         Start();
         UIManager ui = Find<UIManager>("UIManager");

@@ -7,7 +7,7 @@ using Xunit;
 public class GestureTests : AppTest
 {
     [Fact]
-    public void J11_TapSpawnsTheTouchEffectAndADragKeepsItAlive()
+    public void TapSpawnsTheTouchEffectAndADragKeepsItAlive()
     {
         Start();
         Track("ImageTarget", true);
@@ -55,7 +55,7 @@ public class GestureTests : AppTest
     }
 
     [Fact]
-    public void J12_OneFingerTurnsTheContentAndRestRestoresIt()
+    public void OneFingerTurnsTheContentAndRestRestoresIt()
     {
         Start();
         Track("ImageTarget", true);
@@ -94,7 +94,7 @@ public class GestureTests : AppTest
     }
 
     [Fact]
-    public void J13_FoundTargetResetsTheControllerTransforms()
+    public void FoundTargetResetsTheControllerTransforms()
     {
         Start();
         Transform pos = Find("pos").transform, rotation = Find("rotation").transform;
@@ -149,7 +149,7 @@ public class GestureTests : AppTest
     }
 
     [Fact]
-    public void J16_MenuGrowsTheButtonsInATapSendsTheirMessageAndTheyShrinkOut()
+    public void MenuGrowsTheButtonsInATapSendsTheirMessageAndTheyShrinkOut()
     {
         Start();
         Transform uiRoot = Find("ImageTarget").transform.Find("root/pos/rotation/uiRoot");
@@ -179,7 +179,7 @@ public class GestureTests : AppTest
     }
 
     [Fact]
-    public void J20_TappedLabelSwapsTheMarksAndRestUndoesTheFade()
+    public void TappedLabelSwapsTheMarksAndRestUndoesTheFade()
     {
         Start();
         RuntimeRenderingOperat rendering = Highlight();
@@ -251,7 +251,7 @@ public class GestureTests : AppTest
     }
 
     [Fact]
-    public void J21_BillboardFacesTheCameraEasesBackAndSnaps()
+    public void BillboardFacesTheCameraEasesBackAndSnaps()
     {
         Start();
         eBillborad board = Board(eBillborad.BillboradType.XYZ);

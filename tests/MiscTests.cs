@@ -76,7 +76,7 @@ public class MiscTests : AppTest
     }
 
     [Fact]
-    public void J22_BaseballFliesToBBackToAThenDrops()
+    public void BaseballFliesToBBackToAThenDrops()
     {
         Start();
         Baseball ball = Ball();
@@ -111,7 +111,7 @@ public class MiscTests : AppTest
     }
 
     [Fact]
-    public void J23_ParticlesPlayStopAndPauseOnTimeAndTimersEnd()
+    public void ParticlesPlayStopAndPauseOnTimeAndTimersEnd()
     {
         Start();
         ParticleSystem ps = new GameObject("Fx").AddComponent<ParticleSystem>();
@@ -154,7 +154,7 @@ public class MiscTests : AppTest
     }
 
     [Fact]
-    public void J24_PagesSnapHelpShowsOnFirstLaunchItemsSlideInTurn()
+    public void PagesSnapHelpShowsOnFirstLaunchItemsSlideInTurn()
     {
         Start();
         UIHelpHandler help = Pager();
@@ -223,7 +223,7 @@ public class MiscTests : AppTest
     }
 
     [Fact]
-    public void J27_XmlSavesAnObjectAndReadsItBack()
+    public void XmlSavesAnObjectAndReadsItBack()
     {
         Start();
         xml x = Find<xml>("ImageTargetManager");

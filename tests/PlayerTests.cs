@@ -100,7 +100,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J14_PlayTargetAndButtonsPlayActionLists()
+    public void PlayTargetAndButtonsPlayActionLists()
     {
         Start();
         var player = Find<eTargetPlayer>("Model");
@@ -119,7 +119,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J15_AnimationEventsRunTheirActionsByIndex()
+    public void AnimationEventsRunTheirActionsByIndex()
     {
         Start();
         var events = Find("Model").AddComponent<eAnimationEvent>();
@@ -233,7 +233,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J17_VideoPlayerRestartsEndedResumesPausedLoopsAndStops()
+    public void VideoPlayerRestartsEndedResumesPausedLoopsAndStops()
     {
         Start();
         var video = Video("Clip");
@@ -259,7 +259,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J17_VideoTargetPlaysAloneAndPausesTwoSecondsAfterLost()
+    public void VideoTargetPlaysAloneAndPausesTwoSecondsAfterLost()
     {
         Start();
         var other = VideoTarget("Other");
@@ -280,7 +280,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J17_MainVideoPlaysAndLoopsOnlyInExhibitionMode()
+    public void MainVideoPlaysAndLoopsOnlyInExhibitionMode()
     {
         Start();
         var off = Video("Off", new GameObject("MainOff").transform);
@@ -302,7 +302,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J17_TappedVideoEventPlaysOnceUntilClosed()
+    public void TappedVideoEventPlaysOnceUntilClosed()
     {
         Start();
         Find<eUiManager>("AppManager").marks.Add(Find("Mark1"));
@@ -338,7 +338,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J17_FullscreenToggleReplaysFromZero()
+    public void FullscreenToggleReplaysFromZero()
     {
         Start();
         var video = Video("Clip");
@@ -359,7 +359,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J17_SeekBarFollowsTheVideoUntilTheUserSeeks()
+    public void SeekBarFollowsTheVideoUntilTheUserSeeks()
     {
         Start();
         var video = Video("Clip");
@@ -380,7 +380,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J18_MovieTextureShowsTwoSecondsAfterPlayingAndIsCopied()
+    public void MovieTextureShowsTwoSecondsAfterPlayingAndIsCopied()
     {
         Start();
         var movie = Cube("Movie");
@@ -403,7 +403,7 @@ public class PlayerTests : AppTest
     }
 
     [Fact]
-    public void J19_AudioPlayerAutoPlaysLoopsPausesAndStops()
+    public void AudioPlayerAutoPlaysLoopsPausesAndStops()
     {
         Start();
         var audio = new GameObject("Audio").AddComponent<eAudioPlayer>();

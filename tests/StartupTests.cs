@@ -64,7 +64,7 @@ public class StartupTests : AppTest
     }
 
     [Fact]
-    public void J1_ServiceCheckLoadsTheDataSetsThenStartsRecognition()
+    public void ServiceCheckLoadsTheDataSetsThenStartsRecognition()
     {
         Player.Load(() => AppScene.Build(Serve()));
         Player.Frame();
@@ -81,7 +81,7 @@ public class StartupTests : AppTest
     }
 
     [Fact]
-    public void J9_CloudContentIsSavedAppliedThenTheTargetIsSetUp()
+    public void CloudContentIsSavedAppliedThenTheTargetIsSetUp()
     {
         Start(Serve());
         Player.Run(1);

@@ -27,7 +27,7 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
-    public void J3_LostTargetEasesToTheOverlayWithTheCloseButton()
+    public void LostTargetEasesToTheOverlayWithTheCloseButton()
     {
         Start();
         Track("ImageTarget", true);
@@ -42,7 +42,7 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
-    public void J4_CloseHidesContentResetsGesturesAndTracksAgain()
+    public void CloseHidesContentResetsGesturesAndTracksAgain()
     {
         Start();
         Track("ImageTarget", true);
@@ -58,7 +58,7 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
-    public void J6_SwitchCameraFlipsOverlayMirrorsContentAndResetsTracking()
+    public void SwitchCameraFlipsOverlayMirrorsContentAndResetsTracking()
     {
         Start();
         Track("ImageTarget", true);
@@ -74,7 +74,7 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
-    public void J7_CameraUpkeepCopiesFovFocusesOnTapAndQuitsOnEscape()
+    public void CameraUpkeepCopiesFovFocusesOnTapAndQuitsOnEscape()
     {
         Start();
         Find<Camera>("ARCamera").fieldOfView = 40;
@@ -89,7 +89,7 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
-    public void J8_AndroidFoldersGoOnThePathFromThePlugin()
+    public void AndroidFoldersGoOnThePathFromThePlugin()
     {
         Start();
         Assert.True(Folders(Player.device + "/sdcard/IxvaLin", Application.persistentDataPath + "/Favorite"));
@@ -117,7 +117,7 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
-    public void J26_OtherHandlersFollowTracking()
+    public void OtherHandlersFollowTracking()
     {
         Start();
         MeshRenderer def = Other<DefaultTrackableEventHandler>("Default");
@@ -139,7 +139,7 @@ public class TargetLifeTests : AppTest
     }
 
     [Fact]
-    public void J28_FavouriteFliesAnd3DEasesBackToLocalZero()
+    public void FavouriteFliesAnd3DEasesBackToLocalZero()
     {
         Start();
         Do("send ImageTargetManager OnOpenFavoriteItem ImageTarget");

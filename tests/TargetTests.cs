@@ -5,7 +5,7 @@ using Xunit;
 public class TargetTests : AppTest
 {
     [Fact]
-    public void J2_FoundTargetShowsItsContentIn3D()
+    public void FoundTargetShowsItsContentIn3D()
     {
         Start();
         Find("pos").transform.localPosition = Vector3.one;
