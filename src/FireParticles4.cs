@@ -1,20 +1,15 @@
 [global::System.Serializable]
 public partial class FireParticles4 : UnityEngine.MonoBehaviour
 {
-    public FireParticles4()
-    {
-    }
-    
     public virtual void Update()
     {
         UnityEngine.RaycastHit raycastHit;
-        raycastHit = new UnityEngine.RaycastHit();
         UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
         // Fires once per press; clicks on surfaces without colliders or beyond 200 units spawn
         // nothing.
         if (UnityEngine.Input.GetMouseButtonDown(0) && UnityEngine.Physics.Raycast(ray, out raycastHit, 200f))
         {
-            UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)ParticleA, raycastHit.point, UnityEngine.Quaternion.identity);
+            UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ParticleA, raycastHit.point, UnityEngine.Quaternion.identity);
             // Removed twelve seconds after spawning.
             UnityEngine.Object.Destroy(gameObject, 12f);
         }

@@ -35,7 +35,7 @@ public class UIHelpHandler : MonoBehaviour ,IBeginDragHandler,IDragHandler,IEndD
         screen_X = Screen.width;
         screen_Y = Screen.height;
 
-        childCount = (int)root.childCount;
+        childCount = root.childCount;
 
         for (int i = 0; i < childCount; i++)
         {

@@ -16,7 +16,7 @@ public class VideoPlaybackMenuOptions : MenuOptions
         var toggle = this.FindUISelectableWithText<Toggle>("Fullscreen");
 
         // A missing or destroyed toggle converts to false, which turns fullscreen off.
-        mPlayVideo.playFullscreen = (bool)toggle ? toggle.isOn : false;
+        mPlayVideo.playFullscreen = toggle ? toggle.isOn : false;
         
         if (mPlayVideo.playFullscreen)
         {

@@ -269,7 +269,7 @@ public class eImageTarget : MonoBehaviour {
             if (FindObjectOfType<GestureDecorators>().mo != null)
                 FindObjectOfType<GestureDecorators>().mo.fav = true;
 
-        if (isController && (bool)imageTargetManager)
+        if (isController && imageTargetManager)
         {
             imageTargetManager.OnTargetControllerEnabledScreenMode(true);
         }
@@ -302,7 +302,7 @@ public class eImageTarget : MonoBehaviour {
     /// </summary>
     public void DestroyTargetObject()
     {
-        if ((bool)backgroundRender)
+        if (backgroundRender)
         {
             backgroundRender.enabled = false;
         }
@@ -322,7 +322,7 @@ public class eImageTarget : MonoBehaviour {
             }
             this.targetPlayer = null;
         }
-        if ((bool)imageTargetManager)
+        if (imageTargetManager)
         {
             imageTargetManager.OnCloseTouchEffectController();
         }
@@ -392,17 +392,17 @@ public class eImageTarget : MonoBehaviour {
     /// </summary>
     private void SetTargetDirection() {
         int curCamera = imageTargetManager.OnGetCurrentCamera();
-        transform.Find("root/pos/rotation").transform.localScale =new Vector3(curCamera * 1,1,1);
+        transform.Find("root/pos/rotation").localScale =new Vector3(curCamera,1,1);
     }
 
 
     private void CloseTargetUI() {
-        if (isController && (bool)imageTargetManager)
+        if (isController && imageTargetManager)
         {
             imageTargetManager.OnTargetControllerEnabled(false);
         }
 
-        if ((bool)appManager && !appManager.IsExhibition)
+        if (appManager && !appManager.IsExhibition)
         {
             imageTargetManager.OnImageTargetUI(false);
         }

@@ -171,7 +171,7 @@ public class eImageTargetManager : MonoBehaviour {
     }
 
     public void OnCloseTouchEffectController() {
-        if ((bool)touchController)
+        if (touchController)
         {
             touchController.OffTouchEffect();
         }
@@ -183,7 +183,7 @@ public class eImageTargetManager : MonoBehaviour {
 
     public void OnTargetControllerEnabledScreenMode(bool enabled)
     {
-        if ((bool)tarController)
+        if (tarController)
         {
             tarController.EnabledScreenMode(enabled);
         }
@@ -202,7 +202,7 @@ public class eImageTargetManager : MonoBehaviour {
     /// position manager.
     /// </summary>
     public void OnTargetPositionFormScreen(GameObject root, int index,int position) {
-        if(!(bool)root||!(bool)posManager)
+        if(!root||!posManager)
             return ;
         posManager.ShowTargetTo2D(root, index, position);
     }

@@ -70,7 +70,6 @@ public class eLoadDataSet : MonoBehaviour {
                     path = Application.persistentDataPath + "/DataSet/";
                 }
 
-                FileInfo temp = new FileInfo(path + name);
                 FileStream fs = File.Create(path + name);
                 fs.Write(www.bytes, 0, www.bytes.Length);
                 fs.Close();

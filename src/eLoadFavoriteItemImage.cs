@@ -26,7 +26,7 @@ public class eLoadFavoriteItemImage : MonoBehaviour {
 
         if (temp.Exists)
         {
-            StartCoroutine(LoadImg(("file:///" + localFile),false));
+            StartCoroutine(LoadImg("file:///" + localFile,false));
         }
         else {
             StartCoroutine(LoadImg(url,true));

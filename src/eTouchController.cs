@@ -87,7 +87,7 @@ public class eTouchController : MonoBehaviour
 		{
 				Ray ray = Camera.main.ScreenPointToRay (screenPoint);
 			
-				RaycastHit hit = new RaycastHit ();
+				RaycastHit hit;
 
 				// With no hit, the effect is placed 400 units along the ray facing away from the
 				// camera.
@@ -168,7 +168,7 @@ public class eTouchController : MonoBehaviour
 		Vector3 GetTouchWorldPos(Vector3 screenPoint)
 		{
 		Ray ray = Camera.main.ScreenPointToRay (screenPoint);	
-		RaycastHit hit = new RaycastHit ();
+		RaycastHit hit;
 		Vector3 pos=ray.GetPoint(400);
 
 		if (Physics.Raycast (ray, out hit,10000)) {
@@ -183,10 +183,10 @@ public class eTouchController : MonoBehaviour
 		Quaternion GetTouchWorldQuaternion(Vector3 screenPoint)
 		{
 				Ray ray = Camera.main.ScreenPointToRay (screenPoint);	
-				RaycastHit hit = new RaycastHit ();
+				RaycastHit hit;
 				Vector3 pos = ray.GetPoint (400);
-				Quaternion q = new Quaternion ();
-				Transform tf = Camera.main.gameObject.transform;
+				Quaternion q;
+				Transform tf = Camera.main.transform;
 
 				q = Quaternion.FromToRotation (pos, tf.position);
 
@@ -210,7 +210,7 @@ public class eTouchController : MonoBehaviour
 				eButton[] btns = (eButton[])FindObjectsOfType (typeof(eButton));
 
 				Ray ray = Camera.main.ScreenPointToRay (screenPoint);
-				RaycastHit hit = new RaycastHit ();
+				RaycastHit hit;
 
 				foreach (eButton i in btns) {
 						if (i.GetComponent<Collider>().Raycast(ray,out hit,10000))

@@ -22,7 +22,6 @@ public class eTrackableEventHandler : MonoBehaviour,ITrackableEventHandler {
     /// hidden.
     /// </summary>
     void Awake() {
-        eAppManager appManager =(eAppManager)FindObjectOfType(typeof(eAppManager));
         mTrackableBehaviour = GetComponent<TrackableBehaviour>();
         if (mTrackableBehaviour) {
             mTrackableBehaviour.RegisterTrackableEventHandler(this);
