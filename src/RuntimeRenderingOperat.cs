@@ -9,8 +9,7 @@ using UnityEngine.UI;
 public class RuntimeRenderingOperat : MonoBehaviour
 {
     /// <summary>
-    /// These values are cast to int and written to _Mode. SwapMode switches on the same numbers, so
-    /// the order must stay 0 to 3.
+    /// These values are cast to int and written to _Mode, so the order must stay 0 to 3.
     /// </summary>
     public enum Renderingtype
     {
@@ -44,9 +43,9 @@ public class RuntimeRenderingOperat : MonoBehaviour
         rd.AddRange(GetComponents<Renderer>());//获得场景中所有相同物体Render
 
         //设置渲染模式
-        m.SetInt("_Mode", 3);
-        m.SetInt("_SrcBlend", 1);
-        m.SetInt("_DstBlend", 10);
+        m.SetInt("_Mode", (int)Renderingtype.TRANSPARENT);
+        m.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+        m.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
         m.SetInt("_ZWrite", 0);
         m.DisableKeyword("_ALPHATEST_ON");
         m.DisableKeyword("_ALPHABLEND_ON");
@@ -125,16 +124,16 @@ public class RuntimeRenderingOperat : MonoBehaviour
         }
     }
     /// <summary>
-    /// The case numbers are the enum values. All materials of the renderer are switched together.
+    /// All materials of the renderer are switched together.
     /// </summary>
     private void SwapMode(Renderer rd, Renderingtype rdt)//渲染模式转化
     {
         foreach (var item in rd.materials)
         {
             item.SetFloat("_Mode", (int)rdt);
-            switch ((int)rdt)
+            switch (rdt)
             {
-                case 0://不透明
+                case Renderingtype.OPAQUE://不透明
                     item.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
                     item.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.Zero);
                     item.SetInt("_ZWrite", 1);
@@ -146,7 +145,7 @@ public class RuntimeRenderingOperat : MonoBehaviour
                     item.renderQueue = -1;
                     item.color = new Color(item.color.r, item.color.g, item.color.b, 1);
                     break;
-                case 1://镂空
+                case Renderingtype.CUTOUT://镂空
                     item.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
                     item.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.Zero);
                     item.SetInt("_ZWrite", 1);
@@ -156,7 +155,7 @@ public class RuntimeRenderingOperat : MonoBehaviour
                     // 2450 is the alpha-test queue, drawn after opaque geometry.
                     item.renderQueue = 2450;
                     break;
-                case 2://渐变
+                case Renderingtype.FADE://渐变
                     item.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
                     item.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
                     item.SetInt("_ZWrite", 0);
@@ -167,8 +166,8 @@ public class RuntimeRenderingOperat : MonoBehaviour
                     // visible through this one.
                     item.renderQueue = 3000;
                     break;
-                case 3://半透明
-                    item.SetFloat("_Mode", 3);
+                case Renderingtype.TRANSPARENT://半透明
+                    item.SetFloat("_Mode", (int)Renderingtype.TRANSPARENT);
                     item.SetOverrideTag("RenderType", "Transparent");
                     item.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
                     item.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);

@@ -260,9 +260,9 @@ public class eLoadData : MonoBehaviour {
 
                     targetData.assetBundle.Unload(false);
                     model.transform.parent = transform.parent;
-                    model.transform.localPosition = new Vector3(0, 0, 0);
+                    model.transform.localPosition = Vector3.zero;
                     model.transform.localRotation = Quaternion.identity;
-                    model.transform.localScale = new Vector3(1, 1, 1);
+                    model.transform.localScale = Vector3.one;
                     break;
             }
 

@@ -30,7 +30,7 @@ public class eTargetController : MonoBehaviour
     {
         if (mIsMove)
         {
-            positionObject.localPosition = new Vector3(0, 0, 0);
+            positionObject.localPosition = Vector3.zero;
         }
         else if (mIsRotate)
         {
@@ -40,7 +40,7 @@ public class eTargetController : MonoBehaviour
         {
             // Scale is applied to the position object, not the rotation object, as InitController
             // also does.
-            positionObject.localScale = new Vector3(1,1,1);
+            positionObject.localScale = Vector3.one;
         }
     }
 
@@ -114,9 +114,9 @@ public class eTargetController : MonoBehaviour
         rotationObject = r;
         screenState = screen;
         scenesState = scenes;
-        positionObject.localPosition = new Vector3(0, 0, 0);
+        positionObject.localPosition = Vector3.zero;
         rotationObject.localRotation = Quaternion.identity;
-        positionObject.localScale = new Vector3(1, 1, 1);
+        positionObject.localScale = Vector3.one;
         
     }
 

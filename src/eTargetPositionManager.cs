@@ -63,12 +63,12 @@ public class eTargetPositionManager : MonoBehaviour {
         {
             // Returns to local zero under the target's parent, so the model sits back on the
             // tracked image.
-            mTargetObject.transform.localPosition = Vector3.Lerp(mTargetObject.transform.localPosition, new Vector3(0, 0, 0), Time.deltaTime * 5);
+            mTargetObject.transform.localPosition = Vector3.Lerp(mTargetObject.transform.localPosition, Vector3.zero, Time.deltaTime * 5);
             mTargetObject.transform.localRotation = Quaternion.Slerp(mTargetObject.transform.localRotation, Quaternion.identity, Time.deltaTime * 5);
-            if (Vector3.Distance(mTargetObject.transform.localPosition, new Vector3(0, 0, 0)) < 0.01f)
+            if (Vector3.Distance(mTargetObject.transform.localPosition, Vector3.zero) < 0.01f)
             {
                 mDoShowTargetTo3D = false;
-                mTargetObject.transform.localPosition = new Vector3(0,0,0);
+                mTargetObject.transform.localPosition = Vector3.zero;
                 mTargetObject.transform.localRotation = Quaternion.identity;
             }
 
