@@ -9,9 +9,9 @@ public partial class FireParticles4 : UnityEngine.MonoBehaviour
         // nothing.
         if (UnityEngine.Input.GetMouseButtonDown(0) && UnityEngine.Physics.Raycast(ray, out raycastHit, 200f))
         {
-            UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ParticleA, raycastHit.point, UnityEngine.Quaternion.identity);
+            UnityEngine.GameObject effect = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ParticleA, raycastHit.point, UnityEngine.Quaternion.identity);
             // Removed twelve seconds after spawning.
-            UnityEngine.Object.Destroy(gameObject, 12f);
+            UnityEngine.Object.Destroy(effect, 12f);
         }
     }
 }

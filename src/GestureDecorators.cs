@@ -6,9 +6,9 @@ using UnityEngine.Events;
 public class GestureDecorators : MonoBehaviour
 {
     private RotateOperation rotateOperation;
-    internal MovementOperation mo;
-    private RestOperation rop;
-    private ZoomOperation zop;
+    internal MovementOperation movementOperation;
+    private RestOperation restOperation;
+    private ZoomOperation zoomOperation;
     public RotateParameter rp;
     public MoveParameter mp;
     public ZoomParamater zoomp;
@@ -38,11 +38,11 @@ public class GestureDecorators : MonoBehaviour
         // far apart. So, except at exactly minDist, a pinch either moves or zooms.
         zoomp.minDist= mp.minDist;
         rotateOperation = new RotateOperation(rp);
-        mo = new MovementOperation(mp);
-        zop = new ZoomOperation(zoomp);
-        // RestParameter is a struct, so rop keeps a copy. Targets changed in restP after Initial
-        // are not seen by Rest.
-        rop = new RestOperation(restP);
+        movementOperation = new MovementOperation(mp);
+        zoomOperation = new ZoomOperation(zoomp);
+        // RestParameter is a struct, so restOperation keeps a copy. Targets changed in restP after
+        // Initial are not seen by Rest.
+        restOperation = new RestOperation(restP);
     }
     public void Update()//更新
     {
@@ -50,19 +50,19 @@ public class GestureDecorators : MonoBehaviour
         if (restP.zoomTarget == null|| restP.moveTarget == null|| restP.rotateTarget == null)
             return;
         rotateOperation.SetTargetTransform(restP.rotateTarget);//设置操控目标
-        mo.SetTargetTransform(restP.moveTarget);//设置操控目标
-        zop.SetTargetTransform(restP.zoomTarget);//设置操控目标
+        movementOperation.SetTargetTransform(restP.moveTarget);//设置操控目标
+        zoomOperation.SetTargetTransform(restP.zoomTarget);//设置操控目标
         if (rotateOperation != null)//如果不为空就持续更新
         {
             rotateOperation.GestureUpdate();
         }
-        if (mo != null)//如果不为空就持续更新
+        if (movementOperation != null)//如果不为空就持续更新
         {
-            mo.GestureUpdate();
+            movementOperation.GestureUpdate();
         }
-        if (zop != null)//如果不为空就持续更新
+        if (zoomOperation != null)//如果不为空就持续更新
         {
-            zop.GestureUpdate();
+            zoomOperation.GestureUpdate();
 
         }
 
@@ -72,7 +72,7 @@ public class GestureDecorators : MonoBehaviour
 
     public void Rest()//复原
     {
-        rop.GestureUpdate();
+        restOperation.GestureUpdate();
     }
     public void ClearData()//清除数据
     {

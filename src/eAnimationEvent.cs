@@ -60,7 +60,7 @@ public class eAnimationEvent : MonoBehaviour
                     // whose methodSelect falls outside the method array.
                     if (events[index].monoScript[i].gameobject != null && events[index].monoScript[i].monos.Length > 0)
                     {
-                        MonoBehaviour _scipt = events[index].monoScript[i].monos[events[index].monoScript[i].monoSelect];
+                        MonoBehaviour script = events[index].monoScript[i].monos[events[index].monoScript[i].monoSelect];
                         if (events[index].monoScript[i].method.Length > 0 && events[index].monoScript[i].method.Length > events[index].monoScript[i].methodSelect)
                         {
                             // monoMod chooses the argument: none, boolParameters or intParameters.
@@ -68,15 +68,15 @@ public class eAnimationEvent : MonoBehaviour
                             // GameObject.
                             if (events[index].monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.No_Parameters)
                             {
-                                _scipt.SendMessage(events[index].monoScript[i].method[events[index].monoScript[i].methodSelect]);
+                                script.SendMessage(events[index].monoScript[i].method[events[index].monoScript[i].methodSelect]);
                             }
                             else if (events[index].monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.Boolean)
                             {
-                                _scipt.SendMessage(events[index].monoScript[i].method[events[index].monoScript[i].methodSelect], events[index].monoScript[i].boolParameters);
+                                script.SendMessage(events[index].monoScript[i].method[events[index].monoScript[i].methodSelect], events[index].monoScript[i].boolParameters);
                             }
                             else if (events[index].monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.Integer)
                             {
-                                _scipt.SendMessage(events[index].monoScript[i].method[events[index].monoScript[i].methodSelect], events[index].monoScript[i].intParameters);
+                                script.SendMessage(events[index].monoScript[i].method[events[index].monoScript[i].methodSelect], events[index].monoScript[i].intParameters);
                             }
                         }
                     }

@@ -26,22 +26,22 @@ public class eButton : MonoBehaviour
                 // methodSelect is outside the method array.
                 if (monoScript[i].gameobject != null && monoScript[i].monos.Length > 0)
                 {
-                    MonoBehaviour _scipt = monoScript[i].monos[monoScript[i].monoSelect];
+                    MonoBehaviour script = monoScript[i].monos[monoScript[i].monoSelect];
                     if (monoScript[i].method.Length > 0 && monoScript[i].method.Length > monoScript[i].methodSelect)
                     {
                         // monoMod decides the argument: none, boolParameters or intParameters.
                         // Other values send nothing.
                         if (monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.No_Parameters)
                         {
-                            _scipt.SendMessage(monoScript[i].method[monoScript[i].methodSelect]);
+                            script.SendMessage(monoScript[i].method[monoScript[i].methodSelect]);
                         }
                         else if (monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.Boolean)
                         {
-                            _scipt.SendMessage(monoScript[i].method[monoScript[i].methodSelect], monoScript[i].boolParameters);
+                            script.SendMessage(monoScript[i].method[monoScript[i].methodSelect], monoScript[i].boolParameters);
                         }
                         else if (monoScript[i].monoMod == ACTIONDATA.MonoMsgMod.Integer)
                         {
-                            _scipt.SendMessage(monoScript[i].method[monoScript[i].methodSelect], monoScript[i].intParameters);
+                            script.SendMessage(monoScript[i].method[monoScript[i].methodSelect], monoScript[i].intParameters);
                         }
                     }
                 }

@@ -197,7 +197,7 @@ public class eImageTarget : MonoBehaviour {
                 imageTargetManager.OnImageTargetCloseButtonUI(false);
             }
 
-            FindObjectOfType<GestureDecorators>().mo.fav = fav;
+            FindObjectOfType<GestureDecorators>().movementOperation.fav = fav;
 
             Collider[] c = GetComponentsInChildren<Collider>(true);
             foreach (Collider col in c) {
@@ -266,8 +266,8 @@ public class eImageTarget : MonoBehaviour {
         }
         // Lost content behaves like a favourite for gestures, so the flag is forced true.
         if (FindObjectOfType<GestureDecorators>() != null)
-            if (FindObjectOfType<GestureDecorators>().mo != null)
-                FindObjectOfType<GestureDecorators>().mo.fav = true;
+            if (FindObjectOfType<GestureDecorators>().movementOperation != null)
+                FindObjectOfType<GestureDecorators>().movementOperation.fav = true;
 
         if (isController && imageTargetManager)
         {
@@ -367,10 +367,10 @@ public class eImageTarget : MonoBehaviour {
 
     private void OnAllTracking() {
 
-        eTrackableEventHandler[] tables = (eTrackableEventHandler[])eTrackableEventHandler.FindObjectsOfType(typeof(eTrackableEventHandler));
-        foreach (eTrackableEventHandler event1 in tables)
+        eTrackableEventHandler[] handlers = (eTrackableEventHandler[])eTrackableEventHandler.FindObjectsOfType(typeof(eTrackableEventHandler));
+        foreach (eTrackableEventHandler handler in handlers)
         {
-            event1.OnTrackable(true);
+            handler.OnTrackable(true);
         }
         imageTargetManager.OneRecognition(true);
     }

@@ -217,10 +217,10 @@ public class eImageTargetManager : MonoBehaviour {
 
     public void OnOpenAllImageTarget(bool open) {
         // Hidden targets are inactive, so they are looked up among all objects, not only active ones.
-        eTrackableEventHandler[] tables = (eTrackableEventHandler[])Resources.FindObjectsOfTypeAll(typeof(eTrackableEventHandler));
-        foreach (eTrackableEventHandler event1 in tables)
+        eTrackableEventHandler[] handlers = (eTrackableEventHandler[])Resources.FindObjectsOfTypeAll(typeof(eTrackableEventHandler));
+        foreach (eTrackableEventHandler handler in handlers)
         {
-            event1.gameObject.SetActive(open);
+            handler.gameObject.SetActive(open);
         }
     }
     
@@ -229,22 +229,22 @@ public class eImageTargetManager : MonoBehaviour {
     /// instance.
     /// </summary>
     public void OnSetOther(eTrackableEventHandler cur,bool stutas) {
-        eTrackableEventHandler[] tables = (eTrackableEventHandler[])eTrackableEventHandler.FindObjectsOfType(typeof(eTrackableEventHandler));
-        foreach (eTrackableEventHandler event1 in tables)
+        eTrackableEventHandler[] handlers = (eTrackableEventHandler[])eTrackableEventHandler.FindObjectsOfType(typeof(eTrackableEventHandler));
+        foreach (eTrackableEventHandler handler in handlers)
         {
-            if (event1.Equals(cur))
+            if (handler.Equals(cur))
             {
                 continue;
             }
-            event1.OnTrackable(stutas);
+            handler.OnTrackable(stutas);
         }
     }
 
     private void OnImageTargetTracking(bool open) {
-        eTrackableEventHandler[] tables = (eTrackableEventHandler[])eTrackableEventHandler.FindObjectsOfType(typeof(eTrackableEventHandler));
-        foreach (eTrackableEventHandler event1 in tables)
+        eTrackableEventHandler[] handlers = (eTrackableEventHandler[])eTrackableEventHandler.FindObjectsOfType(typeof(eTrackableEventHandler));
+        foreach (eTrackableEventHandler handler in handlers)
         {
-            event1.OnTrackable(open);
+            handler.OnTrackable(open);
         }
     }
 
@@ -254,10 +254,10 @@ public class eImageTargetManager : MonoBehaviour {
     /// </summary>
     public void OnCloseTracker(bool state)
     {
-        Vuforia.ImageTargetBehaviour[] tables = (Vuforia.ImageTargetBehaviour[])Vuforia.ImageTargetBehaviour.FindObjectsOfType(typeof(Vuforia.ImageTargetBehaviour));
-        foreach (Vuforia.ImageTargetBehaviour event1 in tables)
+        Vuforia.ImageTargetBehaviour[] behaviours = (Vuforia.ImageTargetBehaviour[])Vuforia.ImageTargetBehaviour.FindObjectsOfType(typeof(Vuforia.ImageTargetBehaviour));
+        foreach (Vuforia.ImageTargetBehaviour behaviour in behaviours)
         {
-            event1.enabled = state;
+            behaviour.enabled = state;
         }
     }
 }

@@ -27,13 +27,13 @@ public class eLoadDataSet : MonoBehaviour {
         }
     }
 
-    public void LoadDataSet(string url, int index, bool json, int jsonindex,eDataSetManager ger) {
+    public void LoadDataSet(string url, int index, bool json, int jsonindex,eDataSetManager dataSetManager) {
 
         isJson = json;
         jsonId = jsonindex;
 
         ind = index;
-        manager = ger;
+        manager = dataSetManager;
 
         StartCoroutine(Load(url));
     }

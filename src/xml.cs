@@ -36,7 +36,7 @@ public class xml : MonoBehaviour {
 
     public void Save(string path, object data,System.Type obj)
     {
-        string eulaData = SerializeObject(data,obj);
+        string xmlData = SerializeObject(data,obj);
         StreamWriter writer;
         FileInfo info = new FileInfo(path);
 
@@ -57,7 +57,7 @@ public class xml : MonoBehaviour {
 
         }//打开，覆盖
 
-             writer.Write(eulaData);//写词条文本
+             writer.Write(xmlData);//写词条文本
               writer.Close();//释放资源
     }
 
